@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class GameManager : MonoBehaviour {
+
+	public static int VideoAds_Count;
+
+	
+
+
+
+	public static int AdLimit;
+	public static int AdsCount=0;
+	/// <summary>
+	/// Every scene start resets all three static ad counters to zero.
+	/// </summary>
+	void Start () {
+		int AdsLimit = 0;
+		AdLimit = AdsLimit;
+		VideoAds_Count = AdsLimit;
+		AdsCount = AdsLimit;
+	
+	}
+}
