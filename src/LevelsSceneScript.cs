@@ -37,9 +37,8 @@ public class LevelsSceneScript : MonoBehaviour
 
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            // This loads "MainMenu" while BackFunction and the splash load "Main Menu"; both names
-            // must exist in build settings for each to work.
-            Application.LoadLevel("MainMenu");
+            // The scene is named "Main Menu", as BackFunction and the splash load it.
+            Application.LoadLevel("Main Menu");
         }
     }
     public void Level1()
