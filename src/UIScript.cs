@@ -128,6 +128,7 @@ public class UIScript : MonoBehaviour
         if (SceneManager.GetActiveScene().buildIndex != 6 && SceneManager.GetActiveScene().buildIndex != 12)
         {
             backMachine = GameObject.FindGameObjectWithTag("Vehicle").GetComponent<BackSideMachinePicker>();
+            machineAnim = backMachine.machineRoot.GetComponent<Animator>();
         }
         HidePickButton();
         HideDoorButton();
