@@ -124,6 +124,7 @@ public class BackSideMachinePicker : MonoBehaviour
     void ShowAnimButtons()
     {
         canvasScript.HidePickButton();
+        canvasScript.ShowAnimButton();
         // Disabling stops Update's button toggling while attached; UIScript re-enables it on
         // vehicle entry.
         GetComponent<BackSideMachinePicker>().enabled = false;

@@ -17,7 +17,7 @@ public class UIScript : MonoBehaviour
     public Sprite attach;
     public GameObject btn_pause, dia_pause, dia_success, dia_failed, fadePanel;
     public GameObject infoDia;
-    public GameObject doorButton, pickButton;
+    public GameObject doorButton, pickButton, animButtons;
     GameObject rootOfPlayer;
     GameObject carToEnter;
     GameObject personControls;
@@ -262,6 +262,7 @@ public class UIScript : MonoBehaviour
     }
     public void ShowAnimButton()
     {
+        animButtons.SetActive(true);
     }
     public void HideDoorButton()
     {
@@ -273,6 +274,7 @@ public class UIScript : MonoBehaviour
     }
     public void HideAnimButton()
     {
+        animButtons.SetActive(false);
     }
     public void PickObject()
     {
