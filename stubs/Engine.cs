@@ -206,7 +206,7 @@ namespace UnityEngine
             return gameObject;
         }
 
-        /// <summary>Drops the scene's objects, builds the scene with its registered builder and wakes it.</summary>
+        /// <summary>Drops the scene's objects, builds the scene with its registered builder and starts it.</summary>
         public static void Load(int buildIndex)
         {
             foreach (var gameObject in objects)
@@ -219,7 +219,7 @@ namespace UnityEngine
             sceneIndex = buildIndex;
             Console.WriteLine($"scene {buildIndex} {scenes[buildIndex].name}");
             scenes[buildIndex].build();
-            AwakeAll();
+            StartAll();
         }
 
         /// <summary>Plays one frame of 0.02 s; input runs after Start, before physics and Update.</summary>
@@ -228,13 +228,7 @@ namespace UnityEngine
             Time.deltaTime = 0.02f * Time.timeScale;
             clock += 0.02 * Time.timeScale;
             frameCount++;
-            AwakeAll();
-            foreach (var behaviour in Behaviours())
-                if (behaviour.gameObject.activeInHierarchy && behaviour.enabled && !behaviour.started)
-                {
-                    behaviour.started = true;
-                    Call(behaviour, "Start");
-                }
+            StartAll();
             input?.Invoke();
             Physics.Step();
             foreach (var behaviour in Behaviours())
@@ -258,6 +252,18 @@ namespace UnityEngine
                 {
                     behaviour.awoken = true;
                     Call(behaviour, "Awake");
+                }
+        }
+
+        /// <summary>Wakes what is new and starts what is enabled, before its first Update.</summary>
+        static void StartAll()
+        {
+            AwakeAll();
+            foreach (var behaviour in Behaviours())
+                if (behaviour.gameObject.activeInHierarchy && behaviour.enabled && !behaviour.started)
+                {
+                    behaviour.started = true;
+                    Call(behaviour, "Start");
                 }
         }
 

@@ -119,7 +119,8 @@ namespace UnityEngine
 
         static List<BoxCollider> Colliders() => Engine.Active.SelectMany(o => o.GetComponents<BoxCollider>()).Where(c => c.enabled).ToList();
 
-        /// <summary>Hits the nearest box along the ray within maxDistance, passing over a box that holds the ray's start.</summary>
+        /// <summary>Hits the nearest box along the ray within maxDistance, passing over a box that holds the
+        /// ray's start; the hit's transform is that of the box's Rigidbody where it has one.</summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = default;
@@ -146,7 +147,7 @@ namespace UnityEngine
                 if (enter <= leave)
                 {
                     nearest = enter;
-                    hitInfo.transform = box.transform;
+                    hitInfo.transform = box.GetComponentInParent<Rigidbody>()?.transform ?? box.transform;
                 }
             }
             return hitInfo.transform != null;
