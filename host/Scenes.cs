@@ -152,7 +152,7 @@ public static class Scenes
             var bay = Box(New("Bay", 30, 20), 4, 4, 6, true).AddComponent<ParkHere>();
             bay.whatTag = "Vehicle";
             bay.parkImage = Bar("BayBar");
-            bay.parkImage.fillAmount = 0;
+            bay.parkImage.fillAmount = 0;   // as set in the scene: ParkHere does not empty it
         }
     }
 
