@@ -22,6 +22,7 @@ public class UIScript : MonoBehaviour
     GameObject carToEnter;
     GameObject personControls;
     bool isInVehicle;
+    bool isCompleted;
     Text infoText;
     Animator machineAnim;
     BackSideMachinePicker backMachine;
@@ -142,10 +143,14 @@ public class UIScript : MonoBehaviour
         {
             Dia_Failed();
         }
-        // Minutes and seconds are taken before subtracting, so 359.4 shows as 05:59.
+        // Minutes and seconds are taken before subtracting, so 359.4 shows as 05:59. The clock stops
+        // once the mission succeeds, so the success delay cannot run it out.
         int minutes = (int)time / 60;
         int seconds = (int)time % 60;
-        time -= Time.deltaTime;
+        if (!isCompleted)
+        {
+            time -= Time.deltaTime;
+        }
         timeText.text = string.Format("{0:00}:{1:00}", minutes, seconds);
         DayTimeText.text = DateTime.Now.ToString();
     }
@@ -160,6 +165,7 @@ public class UIScript : MonoBehaviour
         GameObject.Find("GamePlay").GetComponent<AudioSource>().enabled = false;
         GameObject.Find("CompleteSound").GetComponent<AudioSource>().enabled = true;
         btn_pause.SetActive(false);
+        isCompleted = true;
 
         Particles.SetActive(true);
         // Dialog appears after 5 seconds of scaled time so the particles play first.

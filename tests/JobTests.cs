@@ -165,6 +165,11 @@ public class JobTests
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(1, PlayerPrefs.GetInt("opl"));
         Assert.Equal(250, PlayerPrefs.GetInt("Cash"));
+        // With under five seconds left, the clock stops at success and cannot fail the mission.
+        Engine.Load(6);
+        Run("wait 197", "click Canvas Dia_Success", "wait 5.1");
+        Assert.Null(Find("Dia_Failed"));
+        Assert.NotNull(Find("Dia_Success"));
     }
 
     [Fact]
