@@ -70,6 +70,11 @@ public class BackSideMachinePicker : MonoBehaviour
                     isWater = true;
                     canvasScript.ShowPickButton();
                 }
+                else if (!isPicked)
+                {
+                    canvasScript.HidePickButton();
+                    isSeeder = isSprayer = isPlogh = isWater = false;
+                }
             }
         }
         else
