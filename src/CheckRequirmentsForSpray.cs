@@ -72,8 +72,11 @@ public class CheckRequirmentsForSpray : MonoBehaviour
     }
     void OnTriggerExit(Collider other)
     {
-        // Any collider leaving stops the job, even one that is not the tractor.
-        canDoJob = false;
-        sprayerImage.gameObject.SetActive(false);
+        // Only the tractor leaving stops the job and hides the bar.
+        if (other.transform.root.name == "Tractor")
+        {
+            canDoJob = false;
+            sprayerImage.gameObject.SetActive(false);
+        }
     }
 }

@@ -68,8 +68,11 @@ public class CheckRequirmentsForWater : MonoBehaviour
     }
     void OnTriggerExit(Collider other)
     {
-        // Any collider leaving the trigger stops the job and hides the bar.
-        canDoJob = false;
-        sprayerImage.gameObject.SetActive(false);
+        // Only the tractor leaving stops the job and hides the bar.
+        if (other.transform.root.name == "Tractor")
+        {
+            canDoJob = false;
+            sprayerImage.gameObject.SetActive(false);
+        }
     }
 }
