@@ -122,8 +122,8 @@ public class BackSideMachinePicker : MonoBehaviour
             t.transform.parent = null;
             canvasScript.HideAnimButton();
             canvasScript.SetAttach();
-            // The implement falls with physics for 0.5 seconds, then is frozen again by Method.
-            Invoke("Method", .5f);
+            // The implement falls with physics for 0.5 seconds, then is frozen again by FreezeImplement.
+            Invoke("FreezeImplement", .5f);
         }
     }
     void ShowAnimButtons()
@@ -135,7 +135,7 @@ public class BackSideMachinePicker : MonoBehaviour
         GetComponent<BackSideMachinePicker>().enabled = false;
     }
 	
-	void Method()
+	void FreezeImplement()
 	{
 		t.transform.GetComponent<Rigidbody>().isKinematic = true;
 	}

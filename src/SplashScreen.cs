@@ -10,10 +10,10 @@ public class SplashScreen : MonoBehaviour {
         Time.timeScale = 1;
         // Main Menu loads after 5 seconds; timeScale is reset first because a 0 left over would
         // stop Invoke.
-        Invoke("Method", 5.0f);
+        Invoke("LoadMainMenu", 5.0f);
     }
 
-    void Method()
+    void LoadMainMenu()
     {
         SceneManager.LoadScene("Main Menu");
     }
