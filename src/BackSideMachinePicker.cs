@@ -18,7 +18,7 @@ public class BackSideMachinePicker : MonoBehaviour
     public bool isSprayer;
     public bool isWater;
     Animator anim;
-    Transform t;
+    Transform implement;
     Transform whereToSet;
     UIScript canvasScript;
     // Use this for initialization
@@ -44,28 +44,28 @@ public class BackSideMachinePicker : MonoBehaviour
                 // must match the scene tag as written.
                 if (hit.transform.tag == ("Plough") && !isPicked)
                 {
-                    t = hit.transform;
+                    implement = hit.transform;
                     whereToSet = ploughPicker;
                     isPlogh = true;
                     canvasScript.ShowPickButton();
                 }
                 else if (hit.transform.tag == ("Sprayer") && !isPicked)
                 {
-                    t = hit.transform;
+                    implement = hit.transform;
                     whereToSet = sprayerPicker;
                     isSprayer = true;
                     canvasScript.ShowPickButton();
                 }
                 else if (hit.transform.tag == ("Seeder") && !isPicked)
                 {
-                    t = hit.transform;
+                    implement = hit.transform;
                     whereToSet = seederPicker;
                     isSeeder = true;
                     canvasScript.ShowPickButton();
                 }
                 else if (hit.transform.tag == ("Wartner") && !isPicked)
                 {
-                    t = hit.transform;
+                    implement = hit.transform;
                     whereToSet = waterPicker;
                     isWater = true;
                     canvasScript.ShowPickButton();
@@ -102,14 +102,14 @@ public class BackSideMachinePicker : MonoBehaviour
         if (!isPicked)
         {
             isPicked = true;
-            // t and whereToSet come from the last ray hit, so PickObject needs a prior hit or t is
-            // null.
-            t.transform.GetComponent<Rigidbody>().isKinematic = true;
+            // implement and whereToSet come from the last ray hit, so PickObject needs a prior hit or
+            // implement is null.
+            implement.GetComponent<Rigidbody>().isKinematic = true;
             anim.SetTrigger("DownMachine");
             // A world position and rotation are written into local space before parenting.
-            t.transform.localPosition = whereToSet.position;
-            t.transform.localRotation = whereToSet.rotation;
-            t.transform.parent = machineRoot;
+            implement.localPosition = whereToSet.position;
+            implement.localRotation = whereToSet.rotation;
+            implement.parent = machineRoot;
             canvasScript.SetDetach();
             Invoke("ShowAnimButtons", .2f);
         }
@@ -117,9 +117,9 @@ public class BackSideMachinePicker : MonoBehaviour
         {
             isPicked = false;
             isSeeder = isSprayer = isPlogh = isWater = false;
-            t.transform.GetComponent<BoxCollider>().enabled = true;
-            t.transform.GetComponent<Rigidbody>().isKinematic = false;
-            t.transform.parent = null;
+            implement.GetComponent<BoxCollider>().enabled = true;
+            implement.GetComponent<Rigidbody>().isKinematic = false;
+            implement.parent = null;
             canvasScript.HideAnimButton();
             canvasScript.SetAttach();
             // The implement falls with physics for 0.5 seconds, then is frozen again by FreezeImplement.
@@ -137,6 +137,6 @@ public class BackSideMachinePicker : MonoBehaviour
 	
 	void FreezeImplement()
 	{
-		t.transform.GetComponent<Rigidbody>().isKinematic = true;
+		implement.GetComponent<Rigidbody>().isKinematic = true;
 	}
 }

@@ -120,13 +120,13 @@ public class Shop : MonoBehaviour
         if (PlayerPrefs.GetInt("Tracter") > 0 && !isTracterIns)
         {
             isTracterIns = true;
-            Instantiate(tracter, tracterInsPos.transform.position, tracterInsPos.rotation);
+            Instantiate(tracter, tracterInsPos.position, tracterInsPos.rotation);
         }
 
         if (PlayerPrefs.GetInt("Harvester") > 0 && !isHarvesterIns)
         {
             isHarvesterIns = true;
-            Instantiate(harvester, harvesterinsPos.transform.position, harvesterinsPos.rotation);
+            Instantiate(harvester, harvesterinsPos.position, harvesterinsPos.rotation);
         }
     }
 }
