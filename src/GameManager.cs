@@ -14,10 +14,9 @@ public class GameManager : MonoBehaviour {
 	/// Every scene start resets all three static ad counters to zero.
 	/// </summary>
 	void Start () {
-		int AdsLimit = 0;
-		AdLimit = AdsLimit;
-		VideoAds_Count = AdsLimit;
-		AdsCount = AdsLimit;
+		AdLimit = 0;
+		VideoAds_Count = 0;
+		AdsCount = 0;
 	
 	}
 }
