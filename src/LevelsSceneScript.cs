@@ -17,10 +17,10 @@ public class LevelsSceneScript : MonoBehaviour
         AudioListener.volume = 1;
         // "opl" holds the highest unlocked button index; a missing key reads as 0, so only the
         // first level button is enabled on a fresh install.
-        int orginalplvlis = PlayerPrefs.GetInt("opl");
+        int lastUnlockedLevel = PlayerPrefs.GetInt("opl");
         // The loop is inclusive, so levels must hold at least opl+1 entries; with opl 11 it
         // touches levels[0] to levels[11].
-        for (int NoOfLevel = 0; NoOfLevel <= orginalplvlis; NoOfLevel++)
+        for (int NoOfLevel = 0; NoOfLevel <= lastUnlockedLevel; NoOfLevel++)
         {
             levels[NoOfLevel].GetComponent<Button>().interactable = true;
         }
