@@ -171,15 +171,15 @@ public class UIScript : MonoBehaviour
         // Dialog appears after 5 seconds of scaled time so the particles play first.
         Invoke("WaitToComplete", 5.0f);
     }
-    int counter1 = 0;
+    int successCount = 0;
     void WaitToComplete()
     {
         dia_success.SetActive(true);
         Time.timeScale = 0;
         AudioListener.volume = 0;
-        // counter1 limits vibration and unlock to one run per scene load, even if success fires
-        // again.
-        if (counter1 == 0)
+        // successCount limits vibration and unlock to one run per scene load, even if success
+        // fires again.
+        if (successCount == 0)
         {
             Handheld.Vibrate();
             // Saves the current build index as opl, which the level menu uses as the last enabled
@@ -189,9 +189,9 @@ public class UIScript : MonoBehaviour
                 PlayerPrefs.SetInt("opl", Application.loadedLevel);
             }
 
-            counter1++;
+            successCount++;
         }
-        // Cash is added on every call, outside the counter1 guard.
+        // Cash is added on every call, outside the successCount guard.
         PlayerPrefs.SetInt("Cash", PlayerPrefs.GetInt("Cash") + score);
     }
 
@@ -253,10 +253,10 @@ public class UIScript : MonoBehaviour
         }
     }
 
-    public void SetInCar(GameObject c, GameObject r)
+    public void SetInCar(GameObject car, GameObject playerRoot)
     {
-        carToEnter = c;
-        rootOfPlayer = r;
+        carToEnter = car;
+        rootOfPlayer = playerRoot;
     }
     public void ShowDoorButton()
     {
@@ -346,26 +346,26 @@ public class UIScript : MonoBehaviour
 
     public GameObject loadingScreenBG;
 
-    public void LoadTheLevel(int a)
+    public void LoadTheLevel(int buildIndex)
     {
-        loadingScreenBG.gameObject.SetActive(true);
+        loadingScreenBG.SetActive(true);
         // The coroutine only starts the load and ends after one frame; the scene activates as soon
         // as it is ready.
-        StartCoroutine(LoadLevelWithRealProgressBar(a));
+        StartCoroutine(LoadLevelWithRealProgressBar(buildIndex));
     }
 
-    IEnumerator LoadLevelWithRealProgressBar(int a)
+    IEnumerator LoadLevelWithRealProgressBar(int buildIndex)
     {
-        ao = SceneManager.LoadSceneAsync(a);
+        ao = SceneManager.LoadSceneAsync(buildIndex);
         ao.allowSceneActivation = true;
         yield return null;
     }
-    public void ShowInfo(string t, float time)
+    public void ShowInfo(string message, float seconds)
     {
-        infoText.text = t;
+        infoText.text = message;
         infoDia.SetActive(true);
         // The dialog hides after the given seconds of scaled time, so a pause delays it.
-        Invoke("HideInfoDia", time);
+        Invoke("HideInfoDia", seconds);
     }
     void HideInfoDia()
     {
