@@ -42,28 +42,28 @@ public class BackSideMachinePicker : MonoBehaviour
             {
                 // Tags decide the implement and its mount point; the match is exact, so "Wartner"
                 // must match the scene tag as written.
-                if (hit.transform.tag == ("Plough") && !isPicked)
+                if (hit.transform.tag == "Plough" && !isPicked)
                 {
                     implement = hit.transform;
                     whereToSet = ploughPicker;
                     isPlogh = true;
                     canvasScript.ShowPickButton();
                 }
-                else if (hit.transform.tag == ("Sprayer") && !isPicked)
+                else if (hit.transform.tag == "Sprayer" && !isPicked)
                 {
                     implement = hit.transform;
                     whereToSet = sprayerPicker;
                     isSprayer = true;
                     canvasScript.ShowPickButton();
                 }
-                else if (hit.transform.tag == ("Seeder") && !isPicked)
+                else if (hit.transform.tag == "Seeder" && !isPicked)
                 {
                     implement = hit.transform;
                     whereToSet = seederPicker;
                     isSeeder = true;
                     canvasScript.ShowPickButton();
                 }
-                else if (hit.transform.tag == ("Wartner") && !isPicked)
+                else if (hit.transform.tag == "Wartner" && !isPicked)
                 {
                     implement = hit.transform;
                     whereToSet = waterPicker;

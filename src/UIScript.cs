@@ -184,7 +184,7 @@ public class UIScript : MonoBehaviour
             Handheld.Vibrate();
             // Saves the current build index as opl, which the level menu uses as the last enabled
             // button index; Level12 is never saved.
-            if (Application.loadedLevelName != ("Level12") && PlayerPrefs.GetInt("opl") < Application.loadedLevel)
+            if (Application.loadedLevelName != "Level12" && PlayerPrefs.GetInt("opl") < Application.loadedLevel)
             {
                 PlayerPrefs.SetInt("opl", Application.loadedLevel);
             }
